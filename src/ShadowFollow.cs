@@ -32,6 +32,8 @@ public class ShadowFollow : MonoBehaviour
 
 		if (m_playerTransform)
 		{
+			transform.position = m_playerTransform.position + Vector3.up * shadowHeight;
+			transform.rotation = Quaternion.Euler(m_initalRotX, 0, 0);
 		}
 	}
 }
