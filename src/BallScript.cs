@@ -89,7 +89,6 @@ public class BallScript : MonoBehaviour {
 		}
 		m_won = true;
 		GetComponent<Rigidbody>().velocity = Vector3.zero;
-		GetComponent<Rigidbody>().isKinematic = true;
 		GameObject win = Instantiate(winObject, transform.position, transform.rotation) as GameObject;
 		if (GetComponent<Renderer>()) {
 			GetComponent<Renderer>().enabled = false;

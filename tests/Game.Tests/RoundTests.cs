@@ -241,6 +241,23 @@ public class RoundTests : System.IDisposable
 	}
 
 	[Fact]
+	public void TheCameraMovesTowardTheCharacterAndACharacterCanBeSetIdle()
+	{
+		PallRandomAnimation character = (PallRandomAnimation)Object.FindObjectOfType(typeof(PallRandomAnimation));
+		character.PlayIdelAnimation();
+		Assert.False(Host.RunUntil(() => Playing("Character") != "idle", 3));
+
+		Play();
+		InitCamera camera = InitCamera.Instance;
+		camera.WinObject = BallScript.instance.gameObject;
+		Vector3 end = BallScript.instance.getPos() + new Vector3(0, 1, 5);
+		Assert.True(Host.RunUntil(() => { camera.StartMovingTowerdCharacter(); return Vector3.Distance(camera.transform.position, end) < 0.5f; }, 5));
+		camera.StartMovingTowerdCharacter();
+		Host.Frame(GameScene.Frame);
+		Assert.Equal("WIN", BallScript.instance.GetComponent<Animation>().playing);
+	}
+
+	[Fact]
 	public void AHitOnTheBallDoesNotStartTheWinMove()
 	{
 		GameObject monster = GameScene.Make("Monster", typeof(BlueMonsterTriger));
