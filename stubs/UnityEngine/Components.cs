@@ -42,7 +42,6 @@ namespace UnityEngine
 		Vector3[] points = new Vector3[2];
 
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
-		public Vector3 GetPosition(int index) { return points[index]; }
 	}
 
 	/// <summary>Orthographic, looking along +z; its rect is a part of the screen from 0 to 1.</summary>

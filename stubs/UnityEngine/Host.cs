@@ -62,6 +62,8 @@ namespace UnityEngine
 		/// buttons of the same text in drawing order.</summary>
 		public static void Click(string text, int which = 0) { clicks[text] = which; }
 
+		/// <summary>One frame: Start where not yet run, physics, Update, coroutines, LateUpdate,
+		/// OnGUI, then the destroys and the scene load asked for in it.</summary>
 		public static void Frame(float seconds)
 		{
 			frameCount++;

@@ -39,8 +39,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = Host.Clone((GameObject)original, true, position, rotation);
-			return copy;
+			return Host.Clone((GameObject)original, true, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
