@@ -62,8 +62,9 @@ public class BallScript : MonoBehaviour {
 			DrawLine();
 			if (isFireButtonPressed) {
 				isFireButtonPressed = false;
-				if (GetComponent<LineRenderer>()) {
-					GetComponent<LineRenderer>().enabled = false;
+				LineRenderer line = GetComponent<LineRenderer>();
+				if (line) {
+					line.enabled = false;
 				}
 				body.velocity = transform.rotation * Vector3.forward * shotSpeed;
 				GameScript.Instance.currentNumberOfStrokes++;

@@ -157,7 +157,7 @@ namespace UnityEngine
 			return Scene().SelectMany(g => g.components).Where(type.IsInstanceOfType).ToList();
 		}
 
-		static List<MonoBehaviour> Behaviours() { return Live(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList(); }
+		static IEnumerable<MonoBehaviour> Behaviours() { return Live(typeof(MonoBehaviour)).Cast<MonoBehaviour>(); }
 
 		static void Send(string message)
 		{
@@ -192,11 +192,12 @@ namespace UnityEngine
 		internal static void SetActive(GameObject g, bool value)
 		{
 			if (g.active == value) return;
-			List<Behaviour> behaviours = Tree(g).SelectMany(o => o.components).OfType<Behaviour>().ToList();
+			List<Component> components = Tree(g).SelectMany(o => o.components).ToList();
+			List<Behaviour> behaviours = components.OfType<Behaviour>().ToList();
 			List<bool> wasLive = behaviours.Select(IsLive).ToList();
 			List<bool> wasAwake = behaviours.Select(b => b.awoken).ToList();
 			g.active = value;
-			foreach (Component c in Tree(g).SelectMany(o => o.components).ToList()) Awaken(c);
+			foreach (Component c in components) Awaken(c);
 			for (int i = 0; i < behaviours.Count; i++)
 				if (wasAwake[i]) Switched(behaviours[i], wasLive[i]);
 		}
@@ -327,25 +328,25 @@ namespace UnityEngine
 			Component component = obj as Component;
 			if (component != null)
 			{
-				Behaviour b = component as Behaviour;
-				if (IsLive(b) && b.awoken) Call(b, "OnDisable", null);
+				Retire(component);
 				component.gameObject.components.Remove(component);
-				component.destroyed = true;
 				return;
 			}
 			GameObject root = (GameObject)obj;
 			foreach (GameObject g in Tree(root))
 			{
-				foreach (Component c in g.components.ToList())
-				{
-					Behaviour b = c as Behaviour;
-					if (IsLive(b) && b.awoken) Call(b, "OnDisable", null);
-					c.destroyed = true;
-				}
+				foreach (Component c in g.components.ToList()) Retire(c);
 				g.destroyed = true;
 				scene.Remove(g);
 			}
 			root.transform.SetParent(null);
+		}
+
+		static void Retire(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			if (IsLive(b) && b.awoken) Call(b, "OnDisable", null);
+			c.destroyed = true;
 		}
 
 		static void LoadPendingLevel()
