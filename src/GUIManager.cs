@@ -177,6 +177,18 @@ public class GUIManager : MonoBehaviour
         {
             Level.SetActive(true);
         }
+        if (!MOveLeft.activeSelf)
+        {
+            MOveLeft.SetActive(true);
+        }
+        if (!MoveRight.activeSelf)
+        {
+            MoveRight.SetActive(true);
+        }
+        if (!Control.activeSelf)
+        {
+            Control.SetActive(true);
+        }
         
         // Labels are rewritten every frame so stroke and par counts stay current.
         int curr = m_gameScript.getNomStrokes();
@@ -238,8 +250,7 @@ public class GUIManager : MonoBehaviour
 
 
     /// <summary>
-    /// Null checks let scenes leave some buttons unassigned; MOveLeft, MoveRight, Control and
-    /// TakeBig8 are not shown again here.
+    /// Null checks let scenes leave some buttons unassigned; TakeBig8 is not shown again.
     /// </summary>
     void ResetButtons()
     {

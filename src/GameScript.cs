@@ -18,6 +18,7 @@ public class GameScript : MonoBehaviour {
 	}
 
 	void Start () {
+		GameConfig.setPaused(false);
 		GameManager.enterState(State.INIT.ToString());
 
 		PallRandomAnimation[] palls = FindObjectsOfType(typeof(PallRandomAnimation)) as PallRandomAnimation[];

@@ -108,8 +108,11 @@ public class RoundTests : System.IDisposable
 		Assert.Equal("PLAY", states.Last());
 		Host.Run(0.5f);
 		Assert.True(Time.time > time);
+		Assert.True(hud.MOveLeft.activeSelf && hud.MoveRight.activeSelf && hud.Control.activeSelf);
 
-		hud.Replay.SendMessage("OnClick");
+		hud.pause.SendMessage("OnClick");
+		Host.Frame(GameScene.Frame);
+		hud.PlayButton2.SendMessage("OnClick");
 		Host.Frame(GameScene.Frame);
 		Assert.True(hud == null);
 		Assert.Equal(3, Application.loadedLevel);
@@ -117,6 +120,9 @@ public class RoundTests : System.IDisposable
 		hud = (GUIManager)Object.FindObjectOfType(typeof(GUIManager));
 		Host.Frame(GameScene.Frame);
 		Play();
+		GameScene.Hold(hud.MoveRight, 1);
+		Shoot();
+		Assert.Equal("PLAY", states.Last());
 		hud.pause.SendMessage("OnClick");
 		Host.Frame(GameScene.Frame);
 		hud.BacktoMain.SendMessage("OnClick");
