@@ -58,7 +58,7 @@ public class BallScript : MonoBehaviour {
 		}
 		Rigidbody body = GetComponent<Rigidbody>();
 		if (m_ballMode == BallMode.AIM) {
-			transform.rotation = Quaternion.AngleAxis(LeftOrRight * turnSpeed * Time.deltaTime, Vector3.up) * transform.rotation;
+			transform.rotation = Quaternion.AngleAxis(-LeftOrRight * turnSpeed * Time.deltaTime, Vector3.up) * transform.rotation;
 			DrawLine();
 			if (isFireButtonPressed) {
 				isFireButtonPressed = false;

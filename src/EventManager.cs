@@ -15,10 +15,11 @@ public class EventManager : MonoBehaviour {
     {
 
         instance = this;
-
-        // Subscribes without ever unsubscribing, so reloading the scene adds another handler.
-        GameManager.onEnterState += UpdateStage;
     }
+
+    // Removing the handler in OnDisable stops a destroyed scene's EventManager from handling states.
+    void OnEnable() { GameManager.onEnterState += UpdateStage; }
+    void OnDisable() { GameManager.onEnterState -= UpdateStage; }
 
     private void UpdateStage(string stateID)
     {
@@ -36,7 +37,7 @@ public class EventManager : MonoBehaviour {
                 int levelsCount = LevelManager.GetLevelsCountInGroup(currentGroup);
                 int lastUnlocked = LevelManager.GetLastUnlockedLevelInGroup(currentGroup);
                 // Progress moves only when this level is at or beyond the last unlocked one, so
-                // replaying an older level unlocks no level.
+                // replaying an older level unlocks nothing.
                 if (currentLevel >= lastUnlocked)
                 {
                     // 18 is taken as the last level of a group; winning it opens the next group
@@ -52,15 +53,6 @@ public class EventManager : MonoBehaviour {
                         {
                             LevelManager.UnlockGroup(currentGroup + 1);
                         }
-                    }
-                }
-                else
-                {
-                    // Replaying an older level still unlocks the next group (below 4), not just
-                    // winning level 18.
-                    if (currentGroup < 4)
-                    {
-                        LevelManager.UnlockGroup(currentGroup + 1);
                     }
                 }
                 SetupStar();

@@ -41,8 +41,8 @@ public class scaredAnimationChanger : MonoBehaviour {
 		if(PlayAnimationIndex != 4){
 			if (nextAnimationChangeTime<Time.time && PlayAnimationIndex != 4){
 				nextAnimationChangeTime = Time.time + interval;
-				// The upper bound is exclusive, so only indexes 1 and 2 are picked here, never 3.
-				PlayAnimationIndex = UnityEngine.Random.Range(1,3);
+				// The upper bound is exclusive, so the three idles 1 to 3 are picked here, never 4.
+				PlayAnimationIndex = UnityEngine.Random.Range(1,4);
 			}
 		}
 		previousAnimation = PlayAnimationIndex;

@@ -73,11 +73,38 @@ public class ProgressTests
 		LevelManager.SetStars(2, 3, 3);
 		Win(5);
 		Assert.Equal(5, LevelManager.GetLastUnlockedLevelInGroup(2));
-		Assert.True(LevelManager.IsUnlockedGroup(3));
+		Assert.False(LevelManager.IsUnlockedGroup(3));
 		Assert.Equal(2, EventManager.instance.SetupStar());
 		Assert.Equal(3, LevelManager.GetStars(2, 3));
 		LevelManager.UnlockNextLevelInGroup(2, 4);
 		Assert.Equal(5, LevelManager.GetLastUnlockedLevelInGroup(2));
+	}
+
+	[Fact]
+	public void AWinOnAReloadedSceneCountsOnceAndARetriedWinUnlocksNothing()
+	{
+		Application.LoadLevel(GameScene.Index);
+		Host.Run(0.1f);
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter output = new System.IO.StringWriter();
+		System.Console.SetOut(output);
+		try
+		{
+			Win(2);
+			Screen(true, 3, 100);
+			GameScene.ClickQuad(LevelCompleted.instance.restartButton);
+			Host.Run(0.1f);
+			Win(5);
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		Assert.Equal(2, output.ToString().Split('\n').Count(line => line.Trim() == "Win"));
+		Assert.Equal(1, LevelManager.GetCurrentLevelInCurrentGroup());
+		Assert.False(LevelManager.IsUnlockedGroup(2));
+		Assert.Equal(2, LevelManager.GetLastUnlockedLevelInGroup(1));
+		Assert.Equal(3, LevelManager.GetStars(1, 1));
 	}
 
 	[Fact]

@@ -73,11 +73,11 @@ public class RoundTests : System.IDisposable
 		Assert.Equal(new[] { "STROKES 0", "PAR 3", "Level 1" }, new[] { hud.Strock, hud.Pair, hud.Level }.Select(l => l.GetComponent<UILabel>().text));
 
 		GameScene.Hold(hud.MoveRight, 1);
-		Near(Vector3.left, Facing);
+		Near(Vector3.right, Facing);
 		Host.Run(0.5f);
-		Near(Vector3.left, Facing);
+		Near(Vector3.right, Facing);
 		GameScene.Hold(hud.MOveLeft, 0.5f);
-		Near(new Vector3(-0.7071f, 0, 0.7071f), Facing);
+		Near(new Vector3(0.7071f, 0, 0.7071f), Facing);
 
 		GameScene.Hold(hud.Control, GameScene.Frame);
 		Assert.Equal("ROLL", states.Last());
@@ -163,6 +163,15 @@ public class RoundTests : System.IDisposable
 		Assert.Equal("Win", Playing("ScaredMonster"));
 		Assert.Equal("stopped", Playing("Character"));
 		Assert.True(monster == null);
+	}
+
+	[Fact]
+	public void TheScaredMonsterPlaysItsThreeIdlesAndNoWinWhenTheHoleIsLost()
+	{
+		GameManager.enterState("SHOWSCORE");
+		HashSet<string> idles = new HashSet<string>();
+		Host.RunUntil(() => { idles.Add(Playing("ScaredMonster")); return false; }, 30);
+		Assert.Equal(new[] { "Idle - Scared", "Idle - variation", "Idle - variation 2" }, idles.OrderBy(n => n));
 	}
 
 	[Fact]
