@@ -85,8 +85,8 @@ public class PlanePoster : MonoBehaviour
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			isLoadingIDError = true;
 			NextIDTry = Time.time + connectionRefresTime;
-			isDownlodingIMage = true;
 			yield return null;
+			isDownlodingIMage = true;
 		} else {
 			isDownlodingIMage = true;
 		
@@ -138,8 +138,8 @@ public class PlanePoster : MonoBehaviour
 			isLoadingImageError = true;
 			nextImagTry = Time.time + connectionRefresTime;
 			isStartChanging = false;
-			isDownlodingIMage = true;
 			yield return null;
+			isDownlodingIMage = true;
 		} else {
 			isDownlodingIMage = true;
 		

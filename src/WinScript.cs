@@ -66,8 +66,10 @@ public class WinScript : MonoBehaviour {
 			LevelCompleted.score = score;
 			LevelCompleted.success = true;
 			GameObject g = Instantiate(ReferenceScript.instance.ReferenceObjects.Find(m=> m.name == "LEVEL_COMPLETED")) as GameObject;
-			// The score is saved even when lower than the old record, so it replaces it.
-			PlayerPrefs.SetInt(LevelManager.GetCurrentGroup().ToString() + "-" + LevelManager.GetCurrentLevelInCurrentGroup(),score);
+			// The score is saved only when it beats the old record, so a lower one keeps the record.
+			if( score > oldScore){
+				PlayerPrefs.SetInt(LevelManager.GetCurrentGroup().ToString() + "-" + LevelManager.GetCurrentLevelInCurrentGroup(),score);
+			}
 			
 			Destroy(this.gameObject);
 			}

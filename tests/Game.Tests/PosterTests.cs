@@ -55,4 +55,22 @@ public class PosterTests
 		Host.Run(10);
 		Assert.Equal(Server + "com.one.jpg", poster.GetComponent<Renderer>().material.GetTexture("_Texture2").name);
 	}
+
+	[Fact]
+	public void ItTriesAgainAfterARetryThatFoundItStillOffline()
+	{
+		Host.Reset();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		PlanePoster poster = Poster();
+		Host.Run(15);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		PosterServer.files[Ids] = System.Text.Encoding.UTF8.GetBytes("com.one");
+		Host.Run(10);
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Host.Run(15);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		PosterServer.files[Server + "com.one.jpg"] = new byte[] { 1 };
+		Host.Run(10);
+		Assert.Equal(Server + "com.one.jpg", poster.GetComponent<Renderer>().material.GetTexture("_Texture2").name);
+	}
 }

@@ -245,7 +245,7 @@ public class ProgressTests
 		Assert.True(Host.RunUntil(() => LevelCompleted.instance != null, 3));
 		Assert.Equal(20000, LevelCompleted.score);
 		Assert.False(LevelCompleted.hasNewRecord);
-		Assert.Equal(20000, UnityEngine.PlayerPrefs.GetInt("1-1"));
+		Assert.Equal(expected, UnityEngine.PlayerPrefs.GetInt("1-1"));
 	}
 
 	[Fact]
