@@ -20,6 +20,8 @@ public class AnimationManager : MonoBehaviour {
         instance = this;
     }
 
+    void OnDestroy() { EventDelegate.onAnimationChange -= AnimationChang; }
+
     void Update()
     {
 

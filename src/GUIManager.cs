@@ -50,6 +50,8 @@ public class GUIManager : MonoBehaviour
         RenderState = enumRenderState.initial;
     }
 
+    void OnDestroy() { GameManager.onEnterState -= onEnterState; }
+
 
     void CheckLevelCompletedMenuButton()
     {

@@ -18,6 +18,7 @@ public class scaredAnimationChanger : MonoBehaviour {
 		GameManager.onEnterState+=UpdateStage;
 		nextAnimationChangeTime = interval+Time.time;
 	}
+	void OnDestroy () { GameManager.onEnterState-=UpdateStage; }
 	void Update () {
 		
 		// CrossFade is called every frame; calling it again for the clip already playing keeps it

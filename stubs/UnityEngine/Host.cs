@@ -316,7 +316,8 @@ namespace UnityEngine
 			return value;
 		}
 
-		/// <summary>An object is destroyed with its children; OnDisable runs on what was live.</summary>
+		/// <summary>An object is destroyed with its children; OnDisable runs on what was live, OnDestroy
+		/// on what had awoken.</summary>
 		internal static void Destroy(Object obj, bool immediate)
 		{
 			if (!obj) return;
@@ -346,6 +347,7 @@ namespace UnityEngine
 		{
 			Behaviour b = c as Behaviour;
 			if (IsLive(b) && b.awoken) Call(b, "OnDisable", null);
+			if (c.awoken) Call(c, "OnDestroy", null);
 			c.destroyed = true;
 		}
 
