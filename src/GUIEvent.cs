@@ -83,7 +83,7 @@ public class GUIEvent : MonoBehaviour  {
                 // changes only the camera offset.
                 if (level < 18)
                 {
-                    LevelManager.SetCurrentLevelInCurrentGroup((byte)(LevelManager.GetCurrentLevelInCurrentGroup()+1));
+                    LevelManager.SetCurrentLevelInCurrentGroup(LevelManager.GetCurrentLevelInCurrentGroup()+1);
                     LevelEdtior.Instance.SetCurrentLevel(categiory, level+1);
                 }
 

@@ -10,9 +10,9 @@ public class GUITest : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button("Unlock All")){
 			for (int i = 0; i < 5; i++) {
-				LevelManager.UnlockGroup((byte) i);
+				LevelManager.UnlockGroup(i);
 				for (int j = 0; j < 21; j++) {
-					LevelManager.UnlockNextLevelInGroup((byte) i,(byte) j);
+					LevelManager.UnlockNextLevelInGroup(i,j);
 				}
 			}
 		}
