@@ -40,9 +40,9 @@ public class EventManager : MonoBehaviour {
                 // replaying an older level unlocks nothing.
                 if (currentLevel >= lastUnlocked)
                 {
-                    // 18 is taken as the last level of a group; winning it opens the next group
-                    // instead of level 19.
-                    if (currentLevel != 18)
+                    // Winning the group's last level opens the next group instead of a level past
+                    // its end.
+                    if (currentLevel != levelsCount)
                     {
                         LevelManager.UnlockNextLevelInGroup(currentGroup, currentLevel + 1);
                     }
@@ -70,7 +70,6 @@ public class EventManager : MonoBehaviour {
     public int SetupStar()
     {
         GameScript gs = GameScript.Instance;
-        int objNomStroke = gs.maxNomStrokes;
         int currentNumOfStrock = gs.currentNumberOfStrokes;
         int currentPar = gs.getPar();
         int currentNofStart = LevelManager.GetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup());

@@ -74,9 +74,6 @@ public class GUIEvent : MonoBehaviour  {
 
                 int level = LevelEdtior.Instance.CurrentLevel;
                 int categiory = LevelEdtior.Instance.CurrentCategory;
-                
-                int currentlevel2 = LevelManager.GetCurrentLevelInCurrentGroup();
-
 
 
                 // Advances the saved level and the editor level only below 18, so Next on level 18

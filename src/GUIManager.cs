@@ -245,7 +245,7 @@ public class GUIManager : MonoBehaviour
             LevelCompleted.success = false;
             // The prefab is found by exact name "LEVEL_COMPLETED"; Instantiate throws if it is
             // missing.
-            GameObject levelCompletedContainer = Instantiate(ReferenceScript.instance.ReferenceObjects.Find(m => m.name == "LEVEL_COMPLETED")) as GameObject;
+            Instantiate(ReferenceScript.instance.ReferenceObjects.Find(m => m.name == "LEVEL_COMPLETED"));
         }
     }
 

@@ -36,16 +36,15 @@ public class WinScript : MonoBehaviour {
 		
 			// Assumes an object tagged Game with GameScript exists.
 			int strokes = GMS.getNomStrokes();
-			int par = GMS.getPar();
 			
 			float startTime = BallScript.StartTime;
 			
 			// Stars are worth 10000 each, plus the time score; e.g. 3 stars and 12.5 seconds gives
 			// 30000 + 1250 = 31250.
-			int score = QualatraLevelManager.LevelManager.GetStars(QualatraLevelManager.LevelManager.GetCurrentGroup(),QualatraLevelManager.LevelManager.GetCurrentLevelInCurrentGroup()) * 10000 + GetTimeScore(BallScript.StartTime);
+			int score = QualatraLevelManager.LevelManager.GetStars(QualatraLevelManager.LevelManager.GetCurrentGroup(),QualatraLevelManager.LevelManager.GetCurrentLevelInCurrentGroup()) * 10000 + GetTimeScore(startTime);
 			
 			// A hole in one adds another 10000.
-			if(GMS.getNomStrokes() == 1){
+			if(strokes == 1){
 				score = score + 10000;
 			}
 			
@@ -65,7 +64,7 @@ public class WinScript : MonoBehaviour {
 			
 			LevelCompleted.score = score;
 			LevelCompleted.success = true;
-			GameObject g = Instantiate(ReferenceScript.instance.ReferenceObjects.Find(m=> m.name == "LEVEL_COMPLETED")) as GameObject;
+			Instantiate(ReferenceScript.instance.ReferenceObjects.Find(m=> m.name == "LEVEL_COMPLETED"));
 			// The score is saved only when it beats the old record, so a lower one keeps the record.
 			if( score > oldScore){
 				PlayerPrefs.SetInt(LevelManager.GetCurrentGroup().ToString() + "-" + LevelManager.GetCurrentLevelInCurrentGroup(),score);
