@@ -8,7 +8,7 @@ public class BlueMonsterTriger : MonoBehaviour {
 
     public AudioClip AcClip;
 
-    private bool isCollistionEnter;
+    private bool isCollisionEnter;
     // Use this for initialization
     void Start () {
 	
@@ -17,7 +17,7 @@ public class BlueMonsterTriger : MonoBehaviour {
     void OnCollisionEnter(Collision ci)
     {
         // The latch is never cleared, so later collisions do nothing for this object's lifetime.
-        if (isCollistionEnter)
+        if (isCollisionEnter)
             return;
         // A ball hit returns before the latch is set, so it neither moves the camera nor uses up
         // the one trigger.
@@ -25,6 +25,6 @@ public class BlueMonsterTriger : MonoBehaviour {
             return;
 
         InitCamera.Instance.StartMovingLeft();
-        isCollistionEnter = true;
+        isCollisionEnter = true;
     }
 }

@@ -70,19 +70,19 @@ public class EventManager : MonoBehaviour {
     public int SetupStar()
     {
         GameScript gs = GameScript.Instance;
-        int currentNumOfStrock = gs.currentNumberOfStrokes;
+        int currentNumOfStrokes = gs.currentNumberOfStrokes;
         int currentPar = gs.getPar();
-        int currentNofStart = LevelManager.GetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup());
+        int currentNumOfStars = LevelManager.GetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup());
         // Beating par always writes 3. Example: par 4, 3 strokes gives 3 stars.
-        if (currentNumOfStrock < currentPar)
+        if (currentNumOfStrokes < currentPar)
         {
             LevelManager.SetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup(), 3);
 
             return 3;
         }
-        else if (currentNumOfStrock <= 7)
+        else if (currentNumOfStrokes <= 7)
         {
-            if (currentNofStart <= 2)
+            if (currentNumOfStars <= 2)
             {
                 LevelManager.SetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup(), 2); 
             }
@@ -90,9 +90,9 @@ public class EventManager : MonoBehaviour {
             return 2;
             
         }
-        else if (currentNumOfStrock > 7)
+        else if (currentNumOfStrokes > 7)
         {
-            if (currentNofStart <= 1)
+            if (currentNumOfStars <= 1)
             {
                 LevelManager.SetStars(LevelManager.GetCurrentGroup(), LevelManager.GetCurrentLevelInCurrentGroup(), 1);
                 

@@ -73,7 +73,7 @@ public class GUIEvent : MonoBehaviour  {
             case enumEventType.Next:
 
                 int level = LevelEdtior.Instance.CurrentLevel;
-                int categiory = LevelEdtior.Instance.CurrentCategory;
+                int category = LevelEdtior.Instance.CurrentCategory;
 
 
                 // Advances the saved level and the editor level only below 18, so Next on level 18
@@ -81,7 +81,7 @@ public class GUIEvent : MonoBehaviour  {
                 if (level < 18)
                 {
                     LevelManager.SetCurrentLevelInCurrentGroup(LevelManager.GetCurrentLevelInCurrentGroup()+1);
-                    LevelEdtior.Instance.SetCurrentLevel(categiory, level+1);
+                    LevelEdtior.Instance.SetCurrentLevel(category, level+1);
                 }
 
                 InitCamera cameraScript = FindObjectOfType(typeof(InitCamera)) as InitCamera;

@@ -31,7 +31,7 @@ public class GUIManager : MonoBehaviour
     /// </summary>
     enum enumRenderState { initial, play, pause, gameOver ,Next }
     ;
-    private enumRenderState RenderState, PriviousRenderState;
+    private enumRenderState RenderState, PreviousRenderState;
 
     bool m_on;
     // Use this for initialization
@@ -110,7 +110,7 @@ public class GUIManager : MonoBehaviour
             
         }
         // Recorded but not read in the code shown.
-        PriviousRenderState = RenderState;
+        PreviousRenderState = RenderState;
     }
 
     void startGame()

@@ -11,11 +11,11 @@ public class HandMovementScript : MonoBehaviour {
     float nextTime;
 
     Vector3 initialPos;
-    Vector3 BallINitialPositon;
+    Vector3 BallInitialPosition;
     public Camera ballCamera;
     public Camera guiCamera;
 
-    bool isFaid;
+    bool isFading;
     float speed = 3f;
 	// Use this for initialization
 	void Start () {
@@ -23,7 +23,7 @@ public class HandMovementScript : MonoBehaviour {
         transform.position = new Vector3(BallScript.instance.transform.position.x, 0, BallScript.instance.transform.position.z + 3);
 
         initialPos = transform.position;
-        BallINitialPositon = BallScript.instance.transform.position;
+        BallInitialPosition = BallScript.instance.transform.position;
         ballCamera = Camera.main;
         nextTime = Time.time + 2.5f;
 
@@ -44,7 +44,7 @@ public class HandMovementScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if ( isFaid)
+        if ( isFading)
         {
             Color tmp = gameObject.GetComponent<UISprite>().color;
             // Alpha drops 3 per second, so a fully opaque hand fades in about a third of a second
@@ -61,7 +61,7 @@ public class HandMovementScript : MonoBehaviour {
         if (nextTime < Time.time)
         {
             transform.position = initialPos;
-            BallScript.instance.transform.position = BallINitialPositon;
+            BallScript.instance.transform.position = BallInitialPosition;
             nextTime = Time.time + 2;
             Times++;
         }
@@ -86,7 +86,7 @@ public class HandMovementScript : MonoBehaviour {
             BallScript.instance.isAnimating = false;
             BallScript.instance.GetComponent<Rigidbody>().freezeRotation = false;
             BallScript.instance.GetComponent<Rigidbody>().isKinematic = false;
-            isFaid = true;
+            isFading = true;
         }
 	}
 }

@@ -15,7 +15,7 @@ public class InitCamera : MonoBehaviour {
 	[HideInInspector]public bool isWin = false;
 	bool isStopMoving = false;
 	bool isStartMoving = false;
-	bool isStartMOvingStart = false;
+	bool isStartMovingStart = false;
 	float nextStarMoving;
 	public GameObject WinUIRoot;
 	public GameObject monsterBallWin;
@@ -26,8 +26,8 @@ public class InitCamera : MonoBehaviour {
 	public bool isCollideGrounded = false;
 	public Vector3 cameraOffset = new Vector3(30f, 30f, 30f);
 	public float spinSpeed = 10f;
-	private Vector3 moveTO = Vector3.zero;
-	private GameObject OriginalBAll;
+	private Vector3 moveTo = Vector3.zero;
+	private GameObject OriginalBall;
 	public AudioClip winAudioClip;
 	public AudioClip windAudioClip2;
 	float xpos;
@@ -178,7 +178,7 @@ public class InitCamera : MonoBehaviour {
 		}
 		if(Vector3.Distance (transform.position,endPosition) < 0.5f)
 		{
-			isStartMOvingStart = false;
+			isStartMovingStart = false;
 			EventDelegate.AnimationChange(EnumAnimationType.Win);
 		}
 	}
@@ -193,7 +193,7 @@ public class InitCamera : MonoBehaviour {
 		isWin = true;
 
 		GameObject hole = GameObject.FindGameObjectWithTag("Hole");
-		moveTO = new Vector3(WinObject.transform.position.x,hole.transform.position.y-1.5f,WinObject.transform.position.z+0.4f);
+		moveTo = new Vector3(WinObject.transform.position.x,hole.transform.position.y-1.5f,WinObject.transform.position.z+0.4f);
 
 		PallRandomAnimation[] palls = FindObjectsOfType(typeof(PallRandomAnimation)) as PallRandomAnimation[];
 		foreach(PallRandomAnimation pall in palls)

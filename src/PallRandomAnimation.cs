@@ -16,7 +16,7 @@ public class PallRandomAnimation : MonoBehaviour {
 
     bool isStartAnimation;
 
-    bool isIdelAnimation;
+    bool isIdleAnimation;
 
     public float minInterval = 0.5f;
     public float interval = 1;
@@ -35,13 +35,13 @@ public class PallRandomAnimation : MonoBehaviour {
         // Requires at least two clips and one sound, because Random.Range(1, Count) and the sound
         // index fail on shorter lists.
         if(nextStopTime < Time.time){
-            if (isIdelAnimation == false)
+            if (isIdleAnimation == false)
             {
                 GetComponent<Animation>().CrossFade(AnimationNames[0]);
-                isIdelAnimation = true;
+                isIdleAnimation = true;
             }else{
             GetComponent<Animation>().CrossFade(AnimationNames[Random.Range (1,AnimationNames.Count)]);
-                  isIdelAnimation = false;
+                  isIdleAnimation = false;
                   AudioSource audio = GetComponent<AudioSource>();
                       // Sounds play only when "MusicActive" is 1, and 1 is also the default when
                       // the key is unset.
@@ -63,7 +63,7 @@ public class PallRandomAnimation : MonoBehaviour {
     /// </summary>
     public void StartAnimation()
     {
-        isIdelAnimation = true;
+        isIdleAnimation = true;
         isStartAnimation =true;
         GetComponent<Animation>().CrossFade(AnimationNames[0]);
         nextStopTime = Time.time + Random.Range(minInterval, interval);

@@ -16,24 +16,24 @@ public class SoundsFor2Character : MonoBehaviour {
 	
 	BallScript b;
 
-	float nexRandomTime = 0;
+	float nextRandomTime = 0;
 
 	// Update is called once per frame
 	void Update ()
 	{
 		if( BallScript.instance ){
-			if(nexRandomTime < Time.time){
+			if(nextRandomTime < Time.time){
 				if(BallScript.instance.m_ballMode == BallScript.BallMode.ACTION){
 					if(AC.isPlaying == false){
 						// AudioClips must hold at least one clip or the index is out of range.
 						AC.clip = AudioClips[Random.Range(0, AudioClips.Count)];
 						AC.Play();
-						nexRandomTime = Time.time + Random.Range(4f,8f);
+						nextRandomTime = Time.time + Random.Range(4f,8f);
 					}
 				}else{
 					// Outside ACTION the next try is pushed up to 8 seconds ahead, so a clip does
 					// not start the moment the ball moves.
-					nexRandomTime = Time.time + Random.Range(0f,8f);
+					nextRandomTime = Time.time + Random.Range(0f,8f);
 				}
 			}
 			
