@@ -49,10 +49,10 @@ public class LevelEdtior : MonoBehaviour {
 	}
 	
 	
-	public int GetNumberOfLevels(int CatgoryID)
+	public int GetNumberOfLevels(int CategoryID)
 	{
 		// Counts entries with that category, so each level must appear only once per category.
-		return StageAttribute.FindAll(m=> m.CategoryID == CatgoryID).Count;
+		return StageAttribute.FindAll(m=> m.CategoryID == CategoryID).Count;
 	}
 	
 

@@ -15,11 +15,11 @@ public class PlanePoster : MonoBehaviour
 	public bool isRefres = true;
 	
 	public bool isLandscape;
-	string[] Ides;
+	string[] Ids;
 	int currentIndex;
 
 	Texture2D texture;
-	float faidValue;
+	float fadeValue;
 	bool isFadingOut;
 	bool isChangingTexture;
 	bool isStartChanging = false;
@@ -35,11 +35,11 @@ public class PlanePoster : MonoBehaviour
 	bool isLoadingIDError = false;
 	bool isLoadingImageError = false;
 	float NextIDTry;
-	float nextImagTry;
+	float nextImageTry;
 
-	bool isDownlodingIMage = false;
+	bool isDownloadingImage = false;
 	void Start(){
-		isDownlodingIMage = true;
+		isDownloadingImage = true;
 		StartCoroutine (GetAppIds());
 		
 		nextCheckTime = 0;
@@ -51,16 +51,16 @@ public class PlanePoster : MonoBehaviour
 		// While an id or image fetch has failed, nothing else runs; the retry starts once the
 		// retry time passes, and the flag is cleared so it starts only once per failure.
 		if (isLoadingIDError) {
-			if (NextIDTry < Time.time && isDownlodingIMage) {
+			if (NextIDTry < Time.time && isDownloadingImage) {
 				StartCoroutine (GetAppIds());
-				isDownlodingIMage = false;
+				isDownloadingImage = false;
 			}
 			return;
 		}
 		if (isLoadingImageError) {
-			if (nextImagTry < Time.time && isDownlodingIMage) {
+			if (nextImageTry < Time.time && isDownloadingImage) {
 				StartCoroutine (LoadImage ());
-				isDownlodingIMage = false;
+				isDownloadingImage = false;
 			}
 			return;
 		}	
@@ -86,9 +86,9 @@ public class PlanePoster : MonoBehaviour
 			isLoadingIDError = true;
 			NextIDTry = Time.time + connectionRefresTime;
 			yield return null;
-			isDownlodingIMage = true;
+			isDownloadingImage = true;
 		} else {
-			isDownlodingIMage = true;
+			isDownloadingImage = true;
 		
 			string url = string.Format ("http://appname.android.poster.example/android/ad/appposter/appposter.pl?user_id={0}&app_id=gaga",UserId);
 
@@ -98,16 +98,16 @@ public class PlanePoster : MonoBehaviour
 			
 			if (www.error == null) {
 				//Id download successful!!
-				isDownlodingIMage = false;
+				isDownloadingImage = false;
 				
 				string Arguments = www.text;
-				string[] seperates = new string[]{","};
+				string[] separators = new string[]{","};
 				// Empty entries are dropped, so a trailing comma or an empty response gives no
 				// blank id.
-				Ides = Arguments.Split (seperates, StringSplitOptions.RemoveEmptyEntries);
+				Ids = Arguments.Split (separators, StringSplitOptions.RemoveEmptyEntries);
 				
-				if (Ides.Length != 0) {
-					nextAppID = Ides [UnityEngine.Random.Range (0, Ides.Length)];
+				if (Ids.Length != 0) {
+					nextAppID = Ids [UnityEngine.Random.Range (0, Ids.Length)];
 				} else {
 					nextAppID = string.Empty;
 				}
@@ -120,7 +120,7 @@ public class PlanePoster : MonoBehaviour
 			} else {
 				isLoadingIDError = true;
 				NextIDTry = Time.time + connectionRefresTime;
-				isDownlodingIMage = true;
+				isDownloadingImage = true;
 			}
 		}
 
@@ -136,12 +136,12 @@ public class PlanePoster : MonoBehaviour
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			isChangingTexture = false;
 			isLoadingImageError = true;
-			nextImagTry = Time.time + connectionRefresTime;
+			nextImageTry = Time.time + connectionRefresTime;
 			isStartChanging = false;
 			yield return null;
-			isDownlodingIMage = true;
+			isDownloadingImage = true;
 		} else {
-			isDownlodingIMage = true;
+			isDownloadingImage = true;
 		
 			string url;
 			if (isLandscape) {
@@ -154,7 +154,7 @@ public class PlanePoster : MonoBehaviour
 			WWW www = new WWW (url);
 			yield return www;
 			if (www.error == null) {
-				isDownlodingIMage = false;
+				isDownloadingImage = false;
 				//Id download successful!!
 				texture = www.texture;
 
@@ -171,9 +171,9 @@ public class PlanePoster : MonoBehaviour
 			} else {
 				isChangingTexture = false;
 				isLoadingImageError = true;
-				nextImagTry = Time.time + connectionRefresTime;
+				nextImageTry = Time.time + connectionRefresTime;
 				isStartChanging = false;
-				isDownlodingIMage = true;
+				isDownloadingImage = true;
 			}
 		}
 	}
@@ -190,36 +190,36 @@ public class PlanePoster : MonoBehaviour
 				GetComponent<Renderer>().enabled = true;
 			}
 			// Clamped so the first step starts from at most 1.
-			if(faidValue > 1){
-				faidValue = 1;
+			if(fadeValue > 1){
+				fadeValue = 1;
 			}
-			faidValue = Mathf.Lerp (faidValue, 0, 5 * Time.deltaTime);
-			GetComponent<Renderer>().material.SetFloat ("_Blend", faidValue);
+			fadeValue = Mathf.Lerp (fadeValue, 0, 5 * Time.deltaTime);
+			GetComponent<Renderer>().material.SetFloat ("_Blend", fadeValue);
 			if (isTextureChanged) {
 				GetComponent<Renderer>().material.SetTexture ("_Texture2", texture);
 				isTextureChanged = false;
 			}
-			if (faidValue <= 0) {
+			if (fadeValue <= 0) {
 				isFadingOut = false;
 			}
 		} else {
 			if (!GetComponent<Renderer>().enabled) {
 				GetComponent<Renderer>().enabled = true;
 			}
-			faidValue = Mathf.Lerp (faidValue, 1, 5 * Time.deltaTime);
-			GetComponent<Renderer>().material.SetFloat ("_Blend", faidValue);
+			fadeValue = Mathf.Lerp (fadeValue, 1, 5 * Time.deltaTime);
+			GetComponent<Renderer>().material.SetFloat ("_Blend", fadeValue);
 			
 			// Lerp only nears 1, so the value is rounded to 5 places to let the fade end.
-			if (Math.Round (faidValue, 5) >= 1) {
+			if (Math.Round (fadeValue, 5) >= 1) {
 				isChangingTexture = false;
 				nextCheckTime = Time.time + RefreshTime;
-				// Ides is only filled by a successful GetAppIds, which always comes before an
+				// Ids is only filled by a successful GetAppIds, which always comes before an
 				// image load reaches here.
-				currentIndex = UnityEngine.Random.Range (0, Ides.Length);
-				nextAppID = Ides [currentIndex];
+				currentIndex = UnityEngine.Random.Range (0, Ids.Length);
+				nextAppID = Ids [currentIndex];
 				isStartChanging = true;
 				// Reset so the next change starts its fade-out from 0.
-				faidValue = 0f;
+				fadeValue = 0f;
 			}
 		}
 	}
