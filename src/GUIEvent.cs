@@ -88,7 +88,7 @@ public class GUIEvent : MonoBehaviour  {
                 if (cameraScript)
                 {
                     // Same camera offset that GUIManager.CheckLevelCompletedNextButton sets.
-                    cameraScript.cameraOffset = new Vector3(1, 1, 1);
+                    cameraScript.cameraOffset = Vector3.one;
                 }
 
                 break;

@@ -73,7 +73,7 @@ public class GUIManager : MonoBehaviour
         InitCamera cameraScript = FindObjectOfType(typeof(InitCamera)) as InitCamera;
         if (cameraScript)
         {
-            cameraScript.cameraOffset = new Vector3(1, 1, 1);
+            cameraScript.cameraOffset = Vector3.one;
         }
     }
 

@@ -67,7 +67,7 @@ public class HandMovementScript : MonoBehaviour {
         }
 
         // Moves the ball +z at 0.6 units per second and draws its aim line as the demo.
-        BallScript.instance.transform.position += new Vector3(0, 0, 1) * Time.deltaTime * 0.6f;
+        BallScript.instance.transform.position += Vector3.forward * Time.deltaTime * 0.6f;
         BallScript.instance.DrawLine();
 
 
